@@ -37,7 +37,7 @@ public class AudioManager : Singleton<AudioManager>
     {
         PlayRandomSoundFromList(AttackSounds, source);
     }
-    public void PlayRandomDeathSound(AudioSource source)
+    public void PlayRandomDeathSound(AudioSource source = null)
     {
         PlayRandomSoundFromList(DeathSounds, source);
     }

@@ -100,8 +100,9 @@ namespace MoreMountains.InfiniteRunnerEngine
                     else
                     {
                         // The held piece goes through scaling, positioning and rotation again,
-                        // using this call's spawnPosition.
+                        // using this call's spawnPosition, and is let go.
                         nextGameObject = lockedObject;
+                        lockedObject = null;
                     }
                 }
             }
