@@ -10,6 +10,7 @@ using UnityEngine.UI;
 using MoreMountains.Tools;
 using MoreMountains.InfiniteRunnerEngine;
 using Object = UnityEngine.Object;
+using static Scenes;
 
 /// <summary>
 /// Builds each scene when it loads, as the scene files would hold it. Art is blank placeholders.
@@ -22,6 +23,7 @@ public static class Scenes
 	}
 
 	/// A new object: at the root it starts inactive, so that its fields are set before it wakes.
+	/// Templates sit under the inactive "Prefabs", so that their copies wake as Unity's prefab instances do.
 	public static GameObject Make(string name, Transform parent = null)
 	{
 		GameObject g = new GameObject(name);
@@ -38,6 +40,25 @@ public static class Scenes
 		name = n,
 		type = n == "eat" ? AnimatorControllerParameterType.Trigger : AnimatorControllerParameterType.Bool
 	}).ToArray();
+
+	/// Runs frames of a tenth of a second for that long.
+	public static void Run(float seconds)
+	{
+		for (int i = 0; i < Math.Round(seconds * 10); i++) Engine.Frame(0.1f);
+	}
+
+	public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+	/// The contacts that physics would send.
+	public static void Touch(GameObject consumable, LaneRunner runner)
+	{
+		consumable.SendMessage("OnTriggerEnter", runner.GetComponent<BoxCollider>());
+	}
+
+	public static void Collide(GameObject target, GameObject other)
+	{
+		target.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
+	}
 
 	public static void BuildMenu()
 	{
@@ -83,7 +104,8 @@ public static class Scenes
 		audioManager.AttackSounds = Clips("Attack");
 		audioManager.bulletProofBreakSound = Clip("ShieldBreak", 1);
 
-		GameObject explosion = Make("Explosion");
+		Transform prefabs = Make("Prefabs").transform;
+		GameObject explosion = Make("Explosion", prefabs);
 		explosion.AddComponent<ParticleSystem>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -100,7 +122,7 @@ public static class Scenes
 			roots.Add(runner);
 		}
 
-		GameObject human = Make("Human");
+		GameObject human = Make("Human", prefabs);
 		human.AddComponent<CapsuleCollider>();
 		human.AddComponent<MMPoolableObject>();
 		human.AddComponent<ConsumeOnTouch>();
@@ -113,7 +135,7 @@ public static class Scenes
 		animation.animation_int = 2;
 		animation.speed = 0.5f;
 
-		GameObject pickup = Make("Pickup");
+		GameObject pickup = Make("Pickup", prefabs);
 		pickup.AddComponent<CapsuleCollider>();
 		pickup.AddComponent<MMPoolableObject>().SpawnSound = Clip("PickupChime", 1);
 		Pickup effect = pickup.AddComponent<Pickup>();
@@ -124,11 +146,11 @@ public static class Scenes
 		Make("Sparks", pickup.transform).AddComponent<ParticleSystem>();
 		Make("Glow", pickup.transform).AddComponent<ParticleSystem>();
 
-		GameObject boss = Make("Boss");
+		GameObject boss = Make("Boss", prefabs);
 		boss.AddComponent<MMPoolableObject>();
 		boss.AddComponent<DestroyOnCollision>();
 
-		GameObject barrier = Make("Barrier");
+		GameObject barrier = Make("Barrier", prefabs);
 		barrier.AddComponent<MMPoolableObject>().lockLanesOnSpawn = true;
 		barrier.AddComponent<DestroyOnCollision>();
 		GameObject lights = Make("Lights", barrier.transform);
@@ -172,23 +194,6 @@ public static class Scenes
 public static class Program
 {
 	static readonly Vector3 trackEnd = new Vector3(30, 0, 0);
-
-	static void Run(float seconds)
-	{
-		for (int i = 0; i < Math.Round(seconds * 10); i++) Engine.Frame(0.1f);
-	}
-
-	static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-
-	static void Touch(GameObject consumable, LaneRunner runner)
-	{
-		consumable.SendMessage("OnTriggerEnter", runner.GetComponent<BoxCollider>());
-	}
-
-	static void Collide(GameObject target, GameObject other)
-	{
-		target.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
-	}
 
 	public static void Main()
 	{
