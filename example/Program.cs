@@ -229,11 +229,11 @@ public static class Program
 		Touch(human, runners[1]);
 		Console.WriteLine($"Runner1 ate a human: {game.Points} points, the human's collider on: {human.GetComponent<CapsuleCollider>().enabled}");
 		Run(2.5f);
-		Console.WriteLine($"Runner1 stopped while eating and was carried back to {runners[1].transform.position}");
+		Console.WriteLine($"Runner1, 2.5 s after eating: at {runners[1].transform.position}");
 		Touch(humans.Spawn(trackEnd), runners[0]);
 		Collide(runners[1].gameObject, runners[0].gameObject);
 		Run(1.1f);
-		Console.WriteLine($"Runner1 hit the stopped Runner0 and changed lane: lane {runners[1].getCurrentLane()}");
+		Console.WriteLine($"Runner1 hit the stopped Runner0 ahead: now in lane {runners[1].getCurrentLane()}");
 
 		GameObject pickup = Find<Spawner>("PickupSpawner").Spawn(trackEnd);
 		Pickup effect = pickup.GetComponent<Pickup>();
@@ -252,11 +252,11 @@ public static class Program
 		Console.WriteLine($"Barrier spawned while the track is busy: {barriers.Spawn(trackEnd) != null}, spawning disabled {LevelManager.Instance.disableSpawning}");
 		foreach (MMPoolableObject onTrack in Object.FindObjectsOfType<MMPoolableObject>()) Collide(onTrack.gameObject, runners[0].gameObject);
 		GameObject barrier = barriers.Spawn(trackEnd);
-		Console.WriteLine($"Track clear: the held barrier is placed, its lights on: {barrier.transform.Cast<Transform>().First().gameObject.activeSelf}");
+		Console.WriteLine($"Track cleared: held barrier placed {barrier != null}, its lights on: {barrier.transform.Cast<Transform>().First().gameObject.activeSelf}");
 
 		Collide(barrier, runners[0].gameObject);
 		GameObject boss = Find<Spawner>("BossSpawner").Spawn(trackEnd);
-		Console.WriteLine($"The barrier left, spawning resumed; bosses on the track: {LevelManager.Instance.currentBosses.Count}");
+		Console.WriteLine($"Barrier gone: spawning disabled {LevelManager.Instance.disableSpawning}, bosses on the track {LevelManager.Instance.currentBosses.Count}");
 		Collide(boss, runners[0].gameObject);
 		Console.WriteLine($"Boss defeated: levels up to {game.MaxLevel} unlocked");
 		humans.Spawn(trackEnd);

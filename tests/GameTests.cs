@@ -117,16 +117,19 @@ public class GameTests
 	}
 
 	[Fact]
-	public void RunnerBehindCatchUpXMovesForwardAndAStoppedRunnerIsCarriedBack()
+	public void RunnerBehindCatchUpXMovesForwardAStoppedRunnerIsCarriedBackAndOneBehindTheDeathLineDies()
 	{
 		Level();
 		LaneRunner behind = Find<LaneRunner>("Runner0");
 		LaneRunner stopped = Find<LaneRunner>("Runner1");
+		LaneRunner fallen = Find<LaneRunner>("Runner2");
 		behind.transform.position = new Vector3(-5, 0, 3);
+		fallen.transform.position = new Vector3(-11, 0, -3);
 		stopped.Stop(0.45f);
 		Run(1);
 		Assert.Equal(-4.5f, behind.transform.position.x, 3);
 		Assert.Equal(-1f, stopped.transform.position.x, 3);
+		Assert.True(fallen == null);
 	}
 
 	[Fact]
