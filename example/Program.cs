@@ -17,6 +17,9 @@ using static Scenes;
 /// </summary>
 public static class Scenes
 {
+	/// Where the spawners put things on the track.
+	public static readonly Vector3 TrackEnd = new Vector3(30, 0, 0);
+
 	public static void Build(Scene scene, LoadSceneMode mode)
 	{
 		if (scene.name == "ZombieRunner") BuildLevel(); else BuildMenu();
@@ -193,8 +196,6 @@ public static class Scenes
 /// </summary>
 public static class Program
 {
-	static readonly Vector3 trackEnd = new Vector3(30, 0, 0);
-
 	public static void Main()
 	{
 		GameManager game = GameManager.Instance;
@@ -216,7 +217,7 @@ public static class Program
 		Console.WriteLine($"ZombieRunner, level {game.CurrentLevel}: {game.Status}");
 		LaneRunner[] runners = { Find<LaneRunner>("Runner0"), Find<LaneRunner>("Runner1"), Find<LaneRunner>("Runner2") };
 		Spawner humans = Find<Spawner>("HumanSpawner");
-		GameObject human = humans.Spawn(trackEnd);
+		GameObject human = humans.Spawn(TrackEnd);
 		Console.WriteLine($"Spawned {human.name} at {human.transform.position}, scale {human.transform.localScale}");
 
 		runners[1].LeftStart();
@@ -230,12 +231,12 @@ public static class Program
 		Console.WriteLine($"Runner1 ate a human: {game.Points} points, the human's collider on: {human.GetComponent<CapsuleCollider>().enabled}");
 		Run(2.5f);
 		Console.WriteLine($"Runner1, 2.5 s after eating: at {runners[1].transform.position}");
-		Touch(humans.Spawn(trackEnd), runners[0]);
+		Touch(humans.Spawn(TrackEnd), runners[0]);
 		Collide(runners[1].gameObject, runners[0].gameObject);
 		Run(1.1f);
 		Console.WriteLine($"Runner1 hit the stopped Runner0 ahead: now in lane {runners[1].getCurrentLane()}");
 
-		GameObject pickup = Find<Spawner>("PickupSpawner").Spawn(trackEnd);
+		GameObject pickup = Find<Spawner>("PickupSpawner").Spawn(TrackEnd);
 		Pickup effect = pickup.GetComponent<Pickup>();
 		Console.WriteLine($"Pickup spawned: bulletProof {effect.bulletProof}, destroyAll {effect.destroyAll}");
 		Touch(pickup, runners[2]);
@@ -249,17 +250,17 @@ public static class Program
 		}
 
 		Spawner barriers = Find<Spawner>("BarrierSpawner");
-		Console.WriteLine($"Barrier spawned while the track is busy: {barriers.Spawn(trackEnd) != null}, spawning disabled {LevelManager.Instance.disableSpawning}");
+		Console.WriteLine($"Barrier spawned while the track is busy: {barriers.Spawn(TrackEnd) != null}, spawning disabled {LevelManager.Instance.disableSpawning}");
 		foreach (MMPoolableObject onTrack in Object.FindObjectsOfType<MMPoolableObject>()) Collide(onTrack.gameObject, runners[0].gameObject);
-		GameObject barrier = barriers.Spawn(trackEnd);
+		GameObject barrier = barriers.Spawn(TrackEnd);
 		Console.WriteLine($"Track cleared: held barrier placed {barrier != null}, its lights on: {barrier.transform.Cast<Transform>().First().gameObject.activeSelf}");
 
 		Collide(barrier, runners[0].gameObject);
-		GameObject boss = Find<Spawner>("BossSpawner").Spawn(trackEnd);
+		GameObject boss = Find<Spawner>("BossSpawner").Spawn(TrackEnd);
 		Console.WriteLine($"Barrier gone: spawning disabled {LevelManager.Instance.disableSpawning}, bosses on the track {LevelManager.Instance.currentBosses.Count}");
 		Collide(boss, runners[0].gameObject);
 		Console.WriteLine($"Boss defeated: levels up to {game.MaxLevel} unlocked");
-		humans.Spawn(trackEnd);
+		humans.Spawn(TrackEnd);
 		Console.WriteLine($"Objects on the track: {LevelManager.Instance.poolableObjectsCount}");
 		Find<SpawnManager>("SpawnManager").ResetSpawnerObjs();
 		Run(0.1f);

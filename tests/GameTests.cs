@@ -14,8 +14,6 @@ using Object = UnityEngine.Object;
 /// The engine stand-in's world is static: each test starts from an empty one, with no saved progress.
 public class GameTests
 {
-	static readonly Vector3 trackEnd = new Vector3(30, 0, 0);
-
 	public GameTests()
 	{
 		Engine.Reset();
@@ -28,7 +26,7 @@ public class GameTests
 		Run(0.1f);
 	}
 
-	static GameObject Spawn(string spawner) => Find<Spawner>(spawner).Spawn(trackEnd);
+	static GameObject Spawn(string spawner) => Find<Spawner>(spawner).Spawn(TrackEnd);
 
 	[Fact]
 	public void MenuStartCapsTheSliderAtTheSavedLevelAndShowsTheSavedModel()
