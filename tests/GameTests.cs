@@ -112,6 +112,16 @@ public class GameTests
 		runner.RightStart();
 		Run(1);
 		Assert.Equal(3f, runner.transform.position.z);
+		LaneRunner threeLanes = Find<LaneRunner>("Runner0");
+		threeLanes.NumberOfLanes = 3;
+		threeLanes.LeftStart();
+		Assert.Equal(2, threeLanes.getCurrentLane());
+		threeLanes.RightStart();
+		Run(1);
+		threeLanes.RightStart();
+		Run(1);
+		threeLanes.RightStart();
+		Assert.Equal((4, -3f), (threeLanes.getCurrentLane(), threeLanes.transform.position.z));
 	}
 
 	[Fact]
@@ -144,6 +154,17 @@ public class GameTests
 		Collide(hitter.gameObject, ahead.gameObject);
 		Run(1);
 		Assert.NotEqual(3, hitter.getCurrentLane());
+		hitter.NumberOfLanes = 3;
+		for (int i = 0; i < 6; i++)
+		{
+			ahead.transform.position = new Vector3(0, 0, 3);
+			hitter.transform.position = new Vector3(-1, 0, -3);
+			hitter.UpdateCurrentLane();
+			ahead.Stop(1);
+			Collide(hitter.gameObject, ahead.gameObject);
+			Run(1.1f);
+			Assert.Equal(3, hitter.getCurrentLane());
+		}
 	}
 
 	[Fact]
@@ -225,7 +246,11 @@ public class GameTests
 		Assert.Equal("HumanSpawnerSound", Find<AudioSource>("HumanSpawner").clip.name);
 		Spawn("PickupSpawner");
 		Assert.Equal("PickupChime", Find<AudioSource>("PickupSpawner").clip.name);
-		Assert.NotNull(Spawn("BossSpawner").GetComponent<Boss>());
+		GameObject boss = Spawn("BossSpawner");
+		Assert.NotNull(boss.GetComponent<Boss>());
+		boss.SetActive(false);
+		Assert.Same(boss, Spawn("BossSpawner"));
+		Assert.Single(LevelManager.Instance.currentBosses);
 	}
 
 	[Fact]

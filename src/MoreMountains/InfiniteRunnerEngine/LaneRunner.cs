@@ -98,7 +98,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 		/// </summary>
 		public override void LeftStart()
 		{
-			if (_currentLane <= 1) // if we're in the left lane
+			if (_currentLane <= 3 - NumberOfLanes / 2) // if we're in the left lane
 			{
 				// we do nothing, in fact, we shouldn't be there as the button should have been disabled, but hey :)
 				return;
@@ -121,7 +121,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 		/// </summary>
 		public override void RightStart()
 		{
-			if (_currentLane == NumberOfLanes) // if we're in the right lane
+			if (_currentLane == 3 + NumberOfLanes / 2) // if we're in the right lane
 			{
 				// we do nothing, in fact, we shouldn't be there as the button should have been disabled, but hey :)
 				return;
@@ -281,11 +281,11 @@ namespace MoreMountains.InfiniteRunnerEngine
                 {
 					// The int overload excludes its maximum, so this is 1 or 2.
 					int Move = UnityEngine.Random.Range(1, 3);
-					if (_currentLane == 5)
+					if (_currentLane == 3 + NumberOfLanes / 2)
 					{
 						LeftStart();
 					}
-					else if (_currentLane == 1)
+					else if (_currentLane == 3 - NumberOfLanes / 2)
 					{
 						RightStart();
 					}

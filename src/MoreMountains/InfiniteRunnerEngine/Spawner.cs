@@ -141,7 +141,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 			float randomRotationZ=Random.Range(MinimumRotation.z,MaximumRotation.z);
 			nextGameObject.transform.eulerAngles=new Vector3(randomRotationX,randomRotationY,randomRotationZ);
 
-            if (_objectPooler.spawnBosses)
+            if (_objectPooler.spawnBosses && nextGameObject.GetComponent<Boss>() == null)
             {
                 nextGameObject.AddComponent<Boss>();
             }
