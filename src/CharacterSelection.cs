@@ -34,7 +34,7 @@ public class CharacterSelection : MonoBehaviour {
         characterModel.GetComponent<Animator>().SetBool("is_walking", true);
 
         int i = 0;
-        int loadedModelHelper = 0;
+        int loadedModelIndex = 0;
         foreach (Transform child in characterModel.transform) {
 
             // The Hips_jnt skeleton root is skipped, so indices count only selectable meshes.
@@ -45,7 +45,7 @@ public class CharacterSelection : MonoBehaviour {
                 if (child.gameObject.name == GameManager.Instance.modelName)
                 {
                     // If no child matches the saved name, the first sub-model stays selected.
-                    loadedModelHelper = i;
+                    loadedModelIndex = i;
                 }
 
                 i += 1;
@@ -59,9 +59,9 @@ public class CharacterSelection : MonoBehaviour {
         // Deactivate before activating so that when both indices are equal, the model ends up
         // visible.
         subModels[currentSubModel].SetActive(false);
-        subModels[loadedModelHelper].SetActive(true);
-        currentSubModel = loadedModelHelper;
-        UpdateModelTexture(subModels[loadedModelHelper]);
+        subModels[loadedModelIndex].SetActive(true);
+        currentSubModel = loadedModelIndex;
+        UpdateModelTexture(subModels[loadedModelIndex]);
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ public class MusicBg : MonoBehaviour {
 
     public AudioClip[] musicbg;
     private AudioSource audio;
-    private int i;
+    private int currentTrack;
 
     /// <summary>
     /// Only the first instance survives scene loads; later copies destroy themselves so tracks
@@ -29,7 +29,7 @@ public class MusicBg : MonoBehaviour {
     void Start() {
         // The loop advances before playing, so the first clip it starts is the one after this
         // random index.
-        i = Random.Range(0, musicbg.Length);
+        currentTrack = Random.Range(0, musicbg.Length);
         StartCoroutine("Playlist");
     }
 
@@ -39,14 +39,14 @@ public class MusicBg : MonoBehaviour {
             yield return new WaitForSeconds(1.0f);
             if (!audio.isPlaying) {
                 // Wraps to 0 after the last clip, e.g. with 3 clips: 1, 2, 0, 1.
-                if (i != musicbg.Length - 1) {
-                    i++;
-                    audio.clip = musicbg[i];
+                if (currentTrack != musicbg.Length - 1) {
+                    currentTrack++;
+                    audio.clip = musicbg[currentTrack];
                     audio.Play();
                 }
                 else {
-                    i = 0;
-                    audio.clip = musicbg[i];
+                    currentTrack = 0;
+                    audio.clip = musicbg[currentTrack];
                     audio.Play();
                 }
             }

@@ -280,7 +280,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                 if (transform.position.x < collidingObject.transform.position.x && collidingObject.GetComponent<LaneRunner>()._stopped)
                 {
 					// The int overload excludes its maximum, so this is 1 or 2.
-					int Move = UnityEngine.Random.Range(1, 3);
+					int direction = UnityEngine.Random.Range(1, 3);
 					if (_currentLane == 3 + NumberOfLanes / 2)
 					{
 						LeftStart();
@@ -290,7 +290,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 						RightStart();
 					}
 					else
-						if (Move == 1)
+						if (direction == 1)
 					{
 						LeftStart();
 					}

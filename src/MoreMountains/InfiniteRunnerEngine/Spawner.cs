@@ -129,8 +129,8 @@ namespace MoreMountains.InfiniteRunnerEngine
                 // The integer Random.Range excludes its upper bound, so this picks one of five
                 // lanes, -2 to 2. At 3 units each, the Z offsets are -6, -3, 0, 3 or 6.
                 int selectedLane = Random.Range(-2, 3);
-                float xPos = selectedLane * 3;
-                spawnPosition = spawnPosition + new Vector3(0, 0, xPos);
+                float zOffset = selectedLane * 3;
+                spawnPosition = spawnPosition + new Vector3(0, 0, zOffset);
             }
 			// position of the spawned object
             nextGameObject.transform.position = spawnPosition;
