@@ -22,11 +22,6 @@ namespace UnityEngine
 
 	public record struct Color(float r, float g, float b, float a = 1f);
 
-	public static class Mathf
-	{
-		public static float Floor(float f) => MathF.Floor(f);
-	}
-
 	public static class Random
 	{
 		static readonly System.Random random = new System.Random();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Concurrent;
 using UnityEngine;
 using MoreMountains.Tools;
 using UnityEngine.UI;
@@ -144,9 +143,9 @@ namespace MoreMountains.InfiniteRunnerEngine
 		/// <param name="movementDuration">Movement duration.</param>
 		protected IEnumerator MoveTo(Vector3 destination, float movementDuration)
 		{
-			// NumberOfLanes / 2 is already integer division. For 3 lanes of width 3 the runner
-			// stays within z = ±3.
-			float max_z = Mathf.Floor(NumberOfLanes / 2) * LaneWidth;
+			// NumberOfLanes / 2 is integer division. For 3 lanes of width 3 the runner stays
+			// within z = ±3.
+			float max_z = NumberOfLanes / 2 * LaneWidth;
 			float min_z = max_z * -1f;
 
 			if (destination.z > max_z)
@@ -317,7 +316,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 			// Gives 24 to 45 seconds. Its parity also chooses the mirrored animation.
 			int delay = UnityEngine.Random.Range(24, 46);
 			idleSoundDelay = delay;
-			MMAnimator.UpdateAnimatorBool(_animator, "is_mirrored", delay % 2 == 0 ? false : true);
+			MMAnimator.UpdateAnimatorBool(_animator, "is_mirrored", delay % 2 != 0);
 		}
 
         private void OnParticleCollision(GameObject other)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MoreMountains.Tools;
-using MoreMountains.InfiniteRunnerEngine;
 
 namespace MoreMountains.InfiniteRunnerEngine
 {	
@@ -156,7 +155,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             else
             {
-                nextGameObject.gameObject.SetActive(true);
+                nextGameObject.SetActive(true);
             }
             // activation
             if (triggerObjectActivation)
